@@ -30,9 +30,9 @@ namespace Torritix.SupportAssist.Client.Agent.DataSanitization
         {
             var assembly = Assembly.GetExecutingAssembly();
             Guid agentGuid = new("{E3807A2A-73C8-444D-A5BE-6E349BCB4161}");
-            Guid argentEventGuid = new("{6FB76772-137A-4DA5-AE92-ECECA340A74C}");
+            Guid agentEventGuid = new("{6FB76772-137A-4DA5-AE92-ECECA340A74C}");
 
-            var agentConfig = new UnifiedAgentConfig(agentGuid, argentEventGuid)
+            var agentConfig = new UnifiedAgentConfig(agentGuid, agentEventGuid)
             {
                 ProductName = "SupportAssistDataSanitizationSubAgent",
                 ServiceName = "SupportAssistDataSanitizationSubAgent", //Unified Agent Installs Product with service name- this parameter can be reused cautiously
