@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
@@ -39,7 +38,7 @@ namespace Torritix.SupportAssist.Client.Agent.DataSanitization
                 DataSanitizationAgent = serviceProvider.GetService<IDataSanitizationSubAgent>();
 
                 var guidAttributes = (GuidAttribute[])Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(GuidAttribute), false);
-                if (!SystemUtility.IsFirstInstance(guidAttributes?.Length > 0 ? Convert.ToString(guidAttributes.ElementAt(0).Value) : string.Empty))
+                if (!SystemUtility.IsFirstInstance(guidAttributes?.Length > 0 ? guidAttributes[0].Value : string.Empty))
                 {
                     logger.Info("Another instance is already running.");
                     return;
